@@ -72,7 +72,7 @@ namespace VALNEVIK.AccountRight.API.Core.Utilities.Validation
             result &= validationAction(model, modelState, keyPrefix);
 
             // Indexer properties are excluded because they cannot be read without arguments.
-            var properties = model.GetType().GetProperties().Where(prop => prop.CanRead && !prop.GetGetMethod().GetParameters().Any());
+            var properties = model.GetType().GetProperties(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance).Where(prop => prop.CanRead && !prop.GetGetMethod().GetParameters().Any());
 
             foreach (var property in properties)
             {
