@@ -51,6 +51,7 @@ namespace VALNEVIK.AccountRight.API.Core.Utilities.Extensions
 
         public void Flush()
         {
+            Factory.Flush();
         }
     }
 }
