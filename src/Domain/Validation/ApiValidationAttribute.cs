@@ -7,7 +7,7 @@ namespace VALNEVIK.AccountRight.API.Core.Domain.Validation
     /// A validation rule put on a model class; BodyModelValidator runs it on each such object in a
     /// request body.
     /// </summary>
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+    [AttributeUsage(AttributeTargets.Class)]
     public abstract class ApiValidationAttribute : Attribute
     {
         /// <summary>
