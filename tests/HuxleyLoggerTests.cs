@@ -39,9 +39,14 @@ namespace VALNEVIK.AccountRight.API.Core.Utilities.Tests
         {
             var memory = TestLogging.Capture();
 
-            TestLogging.CreateLogger().LogInformation("plain");
+            var logger = TestLogging.CreateLogger();
 
-            Assert.Equal(new[] { "Info|plain" }, memory.Logs);
+            logger.LogInformation("plain");
+            logger.LogError(LogLevel.Error, "failed", new Exception("boom"));
+
+            Assert.Equal("Info|plain", memory.Logs[0]);
+            // The exception report still follows the bare content.
+            Assert.Matches(new Regex("^Error\\|failed;1 : System.Exception.*boom", RegexOptions.Singleline), memory.Logs[1]);
         }
 
         [Fact]

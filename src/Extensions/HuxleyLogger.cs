@@ -137,9 +137,9 @@ namespace VALNEVIK.AccountRight.API.Core.Utilities.Extensions
             {
                 if (null == httpRequest)
                 {
-                    // With neither a context nor a request, the raw content is returned: no level,
-                    // no correlation id and no exception stack.
-                    return content;
+                    // With neither a context nor a request, the raw content is returned with no level
+                    // or correlation id, followed by the exception stack when there is one.
+                    return exception == null ? content : content + SplunkFormatHelper.KeyValuePairSeparator + GetFullStackTrace(exception);
                 }
 
                 message.Append(SplunkFormatHelper.FormatKeyValuePair(LogItem.CorrelationId, httpRequest.GetCorrelationId().ToString()));
