@@ -5,7 +5,7 @@ namespace VALNEVIK.AccountRight.API.Core.Utilities.Extensions
 {
     /// <summary>
     /// NLog basic class is not providing any available Interface to be used for it, so we override in order to be sure we provide.
-    /// Any future implementation to be inside this NLogWraper.
+    /// Any future implementation to be inside this NLogWrapper.
     /// More here : https://github.com/NLog/NLog/wiki/Log-methods
     /// </summary>
     public class NLogWrapper : Logger, INLogWrapper
@@ -14,39 +14,39 @@ namespace VALNEVIK.AccountRight.API.Core.Utilities.Extensions
         /// These explicit implementations route INLogWrapper calls to the NLog Logger base methods,
         /// so callers depend on the interface rather than on NLog.
         /// </summary>
-        void INLogWrapper.Info(string a)
+        void INLogWrapper.Info(string message)
         {
-            Info(a);
+            Info(message);
         }
 
-        void INLogWrapper.Warn(string a)
+        void INLogWrapper.Warn(string message)
         {
-            Warn(a);
+            Warn(message);
         }
 
-        void INLogWrapper.Error(string a)
+        void INLogWrapper.Error(string message)
         {
-            Error(a);
+            Error(message);
         }
 
-        void INLogWrapper.LogException(LogLevel a, string b, Exception e)
+        void INLogWrapper.LogException(LogLevel level, string message, Exception ex)
         {
-            LogException(a, b, e);
+            LogException(level, message, ex);
         }
 
-        void INLogWrapper.Trace(string a)
+        void INLogWrapper.Trace(string message)
         {
-            Trace(a);
+            Trace(message);
         }
 
-        void INLogWrapper.Debug(string a)
+        void INLogWrapper.Debug(string message)
         {
-            Debug(a);
+            Debug(message);
         }
 
-        void INLogWrapper.Fatal(string a)
+        void INLogWrapper.Fatal(string message)
         {
-            Fatal(a);
+            Fatal(message);
         }
 
         public void Flush()
