@@ -14,35 +14,35 @@ namespace VALNEVIK.AccountRight.API.Core.Utilities.Extensions
         /// <summary>
         /// Converts long to Binary
         /// </summary>
-        /// <param name="a">Long.</param>
+        /// <param name="value">Long.</param>
         /// <returns>Binary.</returns>
-        public static Binary ToBinary(this long a)
+        public static Binary ToBinary(this long value)
         {
             // Uses machine byte order; on little-endian hardware 1L becomes 01 00 00 00 00 00 00
             // 00.
-            return new Binary(BitConverter.GetBytes(a));
+            return new Binary(BitConverter.GetBytes(value));
         }
 
         /// <summary>
         /// Converts Binary to long
         /// </summary>
-        /// <param name="a">Binary.</param>
+        /// <param name="value">Binary.</param>
         /// <returns>Long.</returns>
-        public static long ToLong(this Binary a)
+        public static long ToLong(this Binary value)
         {
-            return ToLong(a.ToArray());
+            return ToLong(value.ToArray());
         }
 
         /// <summary>
         /// Converts Binary to long
         /// </summary>
-        /// <param name="a">Binary.</param>
+        /// <param name="value">Binary.</param>
         /// <returns>Long.</returns>
-        public static long ToLong(this byte[] a)
+        public static long ToLong(this byte[] value)
         {
             // Empty gives 0; 1 to 7 bytes makes ToInt64 throw; with more than 8 bytes only the
             // first 8 are read.
-            return a.Length == 0 ? 0 : BitConverter.ToInt64(a, 0);
+            return value.Length == 0 ? 0 : BitConverter.ToInt64(value, 0);
         }        
     }
 }

@@ -144,12 +144,12 @@ namespace VALNEVIK.AccountRight.API.Core.Utilities.Extensions
         /// Gets the value or empty.
         /// </summary>
         /// <typeparam name="T">The IEnumerable List </typeparam>
-        /// <param name="a">The IEnumerable T</param>
+        /// <param name="source">The IEnumerable T</param>
         /// <returns>The IEnumerable of T</returns>
-        public static IEnumerable<T> GetValueOrEmpty<T>(this IEnumerable<T> a)
+        public static IEnumerable<T> GetValueOrEmpty<T>(this IEnumerable<T> source)
         {
             // A null sequence becomes an empty one; a non-null sequence is returned as is.
-            return a.Maybe(t => t, Enumerable.Empty<T>());
+            return source.Maybe(t => t, Enumerable.Empty<T>());
         }
     }
 }
