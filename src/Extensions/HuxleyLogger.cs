@@ -125,7 +125,7 @@ namespace VALNEVIK.AccountRight.API.Core.Utilities.Extensions
         {
             // A context stored on the request wins; without a request, the ApiRequestContext
             // property is used.
-            var context = httpRequest != null ? httpRequest.GetApiRequestContext() : ApiRequestContext as IApiRequestContext;
+            var context = httpRequest != null ? httpRequest.GetApiRequestContext() : ApiRequestContext;
             var message = new StringBuilder();
             // Example result: "LogLevel=Info;CorrelationId=<id>;DevKey=<key>;content".
             message.Append(SplunkFormatHelper.FormatKeyValuePair(LogItem.LogLevel, level.Name));

@@ -150,14 +150,14 @@ namespace VALNEVIK.AccountRight.API.Core.Utilities.Validation
 
         private static bool ValidateApiValidationAttribute(object model, ModelStateDictionary modelState, string keyPrefix)
         {
-            var attributes = model.GetType().GetCustomAttributes(true).OfType<Domain.Validation.ApiValidationAttribute>();
+            var attributes = model.GetType().GetCustomAttributes(true).OfType<ApiValidationAttribute>();
             var errors = attributes.SelectMany(v => v.Validate(model)).ToList();
             
             foreach (var error in errors)
             {
                 // AdditionalDetails, when present, is a sub-path within this object; otherwise the
                 // error is keyed to the object itself.
-                var errorKey = string.IsNullOrWhiteSpace(error.Error.AdditionalDetails) ? keyPrefix : Domain.Validation.JSonPath.PathCombine(keyPrefix, error.Error.AdditionalDetails);
+                var errorKey = string.IsNullOrWhiteSpace(error.Error.AdditionalDetails) ? keyPrefix : JSonPath.PathCombine(keyPrefix, error.Error.AdditionalDetails);
                 modelState.AddModelError(errorKey, new ValidationResultException(error));
             }
 
