@@ -44,7 +44,7 @@ namespace VALNEVIK.AccountRight.API.Core.Utilities.Extensions
                         {
                             new KeyValuePair<LogItem, string>(LogItem.HttpMethod, request.Method.Method),
                             new KeyValuePair<LogItem, string>(LogItem.Uri, request.RequestUri.PathAndQuery), // ESB standards filter pattern `Uri=(.*?;)`!
-                            new KeyValuePair<LogItem, string>(LogItem.HttpHeaders, string.Join(";", request.Headers.Select(SerializeHeader)))
+                            new KeyValuePair<LogItem, string>(LogItem.HttpHeaders, string.Join(KeyValuePairSeparator, request.Headers.Select(SerializeHeader)))
                         };
 
             // Optional items are appended only when non-empty, so they may be absent from the
@@ -85,7 +85,7 @@ namespace VALNEVIK.AccountRight.API.Core.Utilities.Extensions
             var items = new List<KeyValuePair<LogItem, string>>
                         {
                             new KeyValuePair<LogItem, string>(LogItem.StatusCode, response.StatusCode.ToString()),
-                            new KeyValuePair<LogItem, string>(LogItem.HttpHeaders, string.Join(";", response.Headers.Select(SerializeHeader)))
+                            new KeyValuePair<LogItem, string>(LogItem.HttpHeaders, string.Join(KeyValuePairSeparator, response.Headers.Select(SerializeHeader)))
                         };
 
             if (!string.IsNullOrEmpty(codeArea))
